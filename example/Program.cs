@@ -23,7 +23,7 @@ static class Program
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		Scenes.Register ();
 		Engine.LoadScene (0);
-		Settle (true);
+		Settle ();
 		Show ();
 		string line;
 		while (!Engine.QuitRequested && (line = Console.ReadLine ()) != null) {
@@ -47,15 +47,17 @@ static class Program
 		switch (words [0]) {
 		case "press":
 			Press (words [1], words.Skip (2).Select (float.Parse).ToArray ());
-			Settle (false);
+			if (Engine.SceneLoading) {
+				Settle ();
+			}
 			break;
 		case "tap":
 			Engine.Send (items [int.Parse (words [1]) - 1], "OnMouseDown");
-			Settle (true);
+			Settle ();
 			break;
 		case "hit":
 			Engine.Collide (items [int.Parse (words [1]) - 1], items [int.Parse (words [2]) - 1]);
-			Settle (true);
+			Settle ();
 			break;
 		case "wait":
 			for (int frames = (int)Math.Round (float.Parse (words [1]) * 30); frames > 0; frames--) {
@@ -98,19 +100,15 @@ static class Program
 	}
 
 	/// <summary>
-	/// Runs frames until no scene waits to load and every new script has had its Start, then one
-	/// more, so that the screen shows the command's effect.
+	/// Runs frames until two in a row end with no scene waiting to load and no script waiting for
+	/// its Start, so that the screen shows the effect of a tap, a hit or a new scene.
 	/// </summary>
-	static void Settle (bool oneFrameAtLeast)
+	static void Settle ()
 	{
-		if (!oneFrameAtLeast && !Engine.Pending) {
-			return;
-		}
-		for (int frames = 0; frames < 10 && (oneFrameAtLeast || Engine.Pending); frames++) {
+		for (int frames = 0, quiet = 0; frames < 20 && quiet < 2; frames++) {
 			Engine.Frame (FrameStep);
-			oneFrameAtLeast = false;
+			quiet = Engine.Pending ? 0 : quiet + 1;
 		}
-		Engine.Frame (FrameStep);
 	}
 
 	/// <summary>

@@ -33,6 +33,8 @@ namespace UnityEngine
 
 		public static IEnumerable<GameObject> Objects { get { return Scene; } }
 
+		public static bool SceneLoading { get { return PendingScene != null; } }
+
 		/// <summary>
 		/// True while a scene waits to load or a script has not had its Start.
 		/// </summary>
