@@ -183,9 +183,9 @@ public class BubbleController : MonoBehaviour
 	void getBubbleColor (int bubbleId)
 	{
 		int r, g, b;
-		// Reads entry bubbleId + 1, so value 1 (bubbleId 0) takes the second colour; value 8 takes
-		// index 8, the last of the nine entries.
-		string rgb = BubbleColor [bubbleId + 1].ToString ();
+		// Entry bubbleId is the colour of value bubbleId + 1, so value 1 (bubbleId 0) bursts red
+		// like its sprite.
+		string rgb = BubbleColor [bubbleId].ToString ();
 		string[] rgbArr = rgb.Split (new char[]{ ',' });
 
 		r = int.Parse (rgbArr [0]);
