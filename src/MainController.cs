@@ -615,9 +615,10 @@ public class MainController : MonoBehaviour {
 
 	public void loadTutorial() {
 		PlayerPrefs.SetInt("Scene",currentSceneIndex);//this scene index is what to load after the tutorial
-		PlayerPrefs.SetInt("Score",levelStartingScore);//to maintain the score
+		PlayerPrefs.SetInt("Score",(int)preStartTotalScore);//to maintain the score
 		PlayerPrefs.SetInt("Lives",3);//reset the lives
 		PlayerPrefs.SetInt("Level",currentLevel);//to maintain the level, if the user exits in between
+		resetVariables ();
 		clearAllData ();
 		destroyPreExistingObjects ();
 		SceneManager.LoadScene ("TutorialPages");
