@@ -52,6 +52,29 @@ sealed class Player : IDisposable
 	public string Scene { get { return Screen.Split ('\n') [0].Trim (); } }
 
 	/// <summary>
+	/// Chooses the language and starts a new game; with presses, first presses the credits' name
+	/// tag that many times (the hidden counter starts at -1).
+	/// </summary>
+	public string StartGame (string language = "playInEnglish", int presses = 0)
+	{
+		Do ("press " + language);
+		if (presses > 0) {
+			Do ("press showCredits");
+			Do (Enumerable.Repeat ("press IncreaseClickCount", presses).ToArray ());
+			Do ("press loadMainMenu");
+		}
+		return Do ("press startGame");
+	}
+
+	/// <summary>
+	/// The last number of a text item, such as the score or the level.
+	/// </summary>
+	public int Number (string name)
+	{
+		return int.Parse (Text (name).Split (' ', 'n').Last ());
+	}
+
+	/// <summary>
 	/// The item number of the first item of that kind and name, or 0.
 	/// </summary>
 	public int Item (string kind, string name)
@@ -69,7 +92,7 @@ sealed class Player : IDisposable
 		return text.Success ? text.Groups [1].Value : null;
 	}
 
-	public int Target { get { return int.Parse (Text ("Target").Split ('n') [1]); } }
+	public int Target { get { return Number ("Target"); } }
 
 	/// <summary>
 	/// The bubbles on the screen, in order: item number, value and tag.
@@ -111,13 +134,25 @@ sealed class Player : IDisposable
 	}
 
 	/// <summary>
-	/// Makes targets until the round on the HUD changes or the scene does.
+	/// Makes targets until the round on the HUD changes, the level-change panel shows or the
+	/// scene changes.
 	/// </summary>
 	public void ClearRound ()
 	{
-		string round = Text ("Round");
-		while (Scene.StartsWith ("Scene") && Text ("Round") == round && !Screen.Contains ("LevelChangeText")) {
+		string round = Text ("Round") + Text ("Level");
+		while (Scene.StartsWith ("Scene") && Text ("Round") + Text ("Level") == round && Item ("text", "LevelChangeText") == 0) {
 			MakeTarget ();
+		}
+	}
+
+	/// <summary>
+	/// Clears rounds until the level-change panel shows or the scene changes.
+	/// </summary>
+	public void ClearScene ()
+	{
+		string scene = Scene;
+		while (Scene == scene && Item ("text", "LevelChangeText") == 0) {
+			ClearRound ();
 		}
 	}
 

@@ -45,6 +45,6 @@ public class StartTests
 		Assert.Equal ("Round : 1", player.Text ("Round"));
 		Assert.Equal (4, player.Bubbles.Count);
 		Assert.All (player.Bubbles, b => Assert.InRange (b.Value, 1, 8));
-		Assert.InRange (player.Target, 3, player.Bubbles.Sum (b => b.Value));
+		Assert.InRange (player.Target, 2, player.Bubbles.Sum (b => b.Value) - 1);
 	}
 }
