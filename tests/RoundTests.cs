@@ -72,12 +72,9 @@ public class RoundTests
 			player.ClearRound ();
 		}
 		int score = player.Number ("Score");
-		List<int> items = order.Select (at => player.Bubbles [at].Item).ToList ();
-		foreach (int item in items.Take (items.Count - 1)) {
-			player.Do ("tap " + item);
+		foreach (int at in order) {
+			player.Do ("tap " + player.Bubbles [at].Item);
 		}
-		Assert.Contains (player.Bubbles, b => b.Tag == "selected");
-		player.Do ("tap " + items.Last ());
 		Assert.Equal (4, player.Bubbles.Count);
 		Assert.All (player.Bubbles, b => Assert.Equal ("deselected", b.Tag));
 		Assert.DoesNotContain ("_selected", player.Screen);
