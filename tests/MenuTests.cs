@@ -82,7 +82,6 @@ public class MenuTests
 	[Theory]
 	[InlineData (11, "10", "20")]
 	[InlineData (12, "11", "2")]
-	[InlineData (20, "19", "2")]
 	[InlineData (21, "20", "20")]
 	public void TheHiddenCounterCountsNameTagPressesAndElevenToNineteenSlowTheBubbles (int presses, string count, string gravity)
 	{

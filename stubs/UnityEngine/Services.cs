@@ -12,6 +12,7 @@ namespace UnityEngine
 	public static class Resources
 	{
 		private static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object> ();
+		private static string[] files;
 
 		private static string Root { get { return Path.Combine (AppContext.BaseDirectory, "Resources"); } }
 
@@ -21,8 +22,10 @@ namespace UnityEngine
 		/// </summary>
 		public static T Load<T> (string path) where T : Object
 		{
-			string file = Directory.Exists (Root) ? Directory.GetFiles (Root, "*", SearchOption.AllDirectories)
-				.FirstOrDefault (f => AssetPath (f) == path) : null;
+			if (files == null) {
+				files = Directory.Exists (Root) ? Directory.GetFiles (Root, "*", SearchOption.AllDirectories) : new string[0];
+			}
+			string file = files.FirstOrDefault (f => AssetPath (f) == path);
 			return file == null ? null : Asset<T> (file);
 		}
 
