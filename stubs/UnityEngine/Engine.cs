@@ -39,7 +39,7 @@ namespace UnityEngine
 		/// True while a scene waits to load or a script has not had its Start.
 		/// </summary>
 		public static bool Pending {
-			get { return PendingScene != null || Scripts ().Any (b => !b.started && b.enabled); }
+			get { return SceneLoading || Scripts ().Any (b => !b.started && b.enabled); }
 		}
 
 		/// <summary>
