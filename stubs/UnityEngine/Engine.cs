@@ -25,7 +25,10 @@ namespace UnityEngine
 
 		public static bool QuitRequested;
 
-		internal static string PendingScene;
+		/// <summary>
+		/// The build index of the scene to load at the end of the frame, or -1.
+		/// </summary>
+		internal static int PendingScene = -1;
 		internal static Scene ActiveScene;
 		internal static List<GameObject> Scene = new List<GameObject> ();
 		private static readonly HashSet<GameObject> doomed = new HashSet<GameObject> ();
@@ -33,7 +36,7 @@ namespace UnityEngine
 
 		public static IEnumerable<GameObject> Objects { get { return Scene; } }
 
-		public static bool SceneLoading { get { return PendingScene != null; } }
+		public static bool SceneLoading { get { return PendingScene >= 0; } }
 
 		/// <summary>
 		/// True while a scene waits to load or a script has not had its Start.
@@ -156,10 +159,10 @@ namespace UnityEngine
 			Fall ();
 			Scene.RemoveAll (g => Doomed (g));
 			doomed.Clear ();
-			if (PendingScene != null) {
-				string name = PendingScene;
-				PendingScene = null;
-				LoadScene (BuildSettings.FindIndex (s => s.Name == name));
+			if (SceneLoading) {
+				int buildIndex = PendingScene;
+				PendingScene = -1;
+				LoadScene (buildIndex);
 			}
 		}
 

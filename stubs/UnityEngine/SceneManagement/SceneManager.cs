@@ -16,11 +16,12 @@ namespace UnityEngine.SceneManagement
 		/// </summary>
 		public static void LoadScene (string sceneName)
 		{
-			if (Engine.BuildSettings.FindIndex (s => s.Name == sceneName) < 0) {
+			int buildIndex = Engine.BuildSettings.FindIndex (s => s.Name == sceneName);
+			if (buildIndex < 0) {
 				Debug.LogError ("Scene '" + sceneName + "' is not in the build settings");
 				return;
 			}
-			Engine.PendingScene = sceneName;
+			Engine.PendingScene = buildIndex;
 		}
 
 		public static Scene GetActiveScene ()
