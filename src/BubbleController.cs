@@ -106,10 +106,11 @@ public class BubbleController : MonoBehaviour
 			selected = false;
 			gameObject.tag = "deselected";
 			for (int i = 0; i < MainController.selectedNumbersArrayList.Count; i++) {
-				// Remove drops only the first matching value, so with duplicates one deselect
-				// removes one entry per match found while the list shrinks.
+				// Only this bubble's own entry goes; another selected bubble with the same number
+				// keeps its entry.
 				if ((int)MainController.selectedNumbersArrayList [i] == bubbleValue) {
 					MainController.selectedNumbersArrayList.Remove (bubbleValue);
+					break;
 				}
 
 			}

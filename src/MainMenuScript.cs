@@ -41,6 +41,7 @@ public class MainMenuScript : MonoBehaviour {
 
 	void Start () {
 		lang = LanguageSelection.lang;
+		soundButton.image.sprite = soundAllowed ? soundOnImage : soundOffImage;
 		if (lang == 0) {
 			btnNewGame.image.sprite =  Resources.Load<Sprite>("Sprites/btnNewGame-EN");
 			btnLoadGame.image.sprite = Resources.Load<Sprite>("Sprites/btnLoadGame-EN");

@@ -45,7 +45,8 @@ public class MenuTests
 		player.Do ("press playInEnglish");
 		Assert.Contains (" sprite SoundButton sound-off ", player.Do ("press handleSound"));
 		Assert.Contains (" sprite SoundButton sound-on ", player.Do ("press handleSound"));
-		player.Do ("press handleSound", "press startGame");
+		Assert.Contains (" sprite SoundButton sound-off ", player.Do ("press handleSound", "press showCredits", "press loadMainMenu"));
+		player.Do ("press startGame");
 		string heard = player.Screen;
 		Assert.Contains (" sprite SoundButton sound-off ", heard);
 		heard += player.Do ("hit " + player.Bubbles [0].Item + " " + player.Item ("sprite", "Platform"));
