@@ -1,8 +1,8 @@
 using System.Text.RegularExpressions;
 
 /// <summary>
-/// Jobs 4 to 8 and 16 to 18: continuing a saved game, sound, credits, the hidden counter, quit,
-/// pause, leaving a game and the tutorial.
+/// Continuing a saved game, sound, credits, the hidden counter, quit, pause, leaving a game and the
+/// tutorial.
 /// </summary>
 public class MenuTests
 {

@@ -1,8 +1,8 @@
 using System.Text.RegularExpressions;
 
 /// <summary>
-/// Jobs 14, 15, 19 to 21 and 25: levels, a cleared scene, the HUD's messages and tips, the level
-/// badge, the progress display and the grand final.
+/// Levels, a cleared scene, the HUD's messages and tips, the level badge, the progress display and
+/// the grand final.
 /// </summary>
 public class ProgressTests
 {

@@ -1,8 +1,8 @@
 using System.Text.RegularExpressions;
 
 /// <summary>
-/// Jobs 9 to 13 and 22 to 24, 26: a round's bubbles and target, selecting, making the target,
-/// overshooting, losing bubbles, ball rain, bounces, platforms and the free-position check.
+/// A round's bubbles and target, selecting, making the target, overshooting, losing bubbles, ball
+/// rain, bounces, platforms and the free-position check.
 /// </summary>
 public class RoundTests
 {

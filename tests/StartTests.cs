@@ -1,5 +1,5 @@
 /// <summary>
-/// Jobs 1 to 3: choosing a language, the main menu and a new game.
+/// Choosing a language, the main menu and a new game.
 /// </summary>
 public class StartTests
 {
