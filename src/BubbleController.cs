@@ -1,9 +1,6 @@
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Random = UnityEngine.Random;
-using Object = UnityEngine.Object;
 
 public class BubbleController : MonoBehaviour
 {
@@ -75,11 +72,10 @@ public class BubbleController : MonoBehaviour
 				// keeps the name's first character a single digit.
 				ranNum = Random.Range (1, 9);
 				bubbleValue = ranNum;
-				Object spriteObj = Resources.Load<Sprite> ("Sprites/pinball/" + ranNum.ToString ());
-				if (spriteObj == null) {
+				Sprite spriteImg = Resources.Load<Sprite> ("Sprites/pinball/" + ranNum.ToString ());
+				if (spriteImg == null) {
 					Debug.LogError ("Null Object");
 				}
-				Sprite spriteImg = (Sprite)spriteObj;
 				spriteRenderer.sprite = spriteImg;
 				// Renaming the object to "<value>-Bubble" is what FloorDetector and the destroy
 				// loop parse to recover the value.
@@ -145,17 +141,13 @@ public class BubbleController : MonoBehaviour
 	void LoadBubbleSelectorImages ()
 	{
 		SpriteRenderer spriteRenderer = GetComponent<SpriteRenderer> ();
-		Object spriteObj = Resources.Load<Sprite> ("Sprites/pinball/" + bubbleValue.ToString () + "_selected");
-		Sprite spriteImg = (Sprite)spriteObj;
-		spriteRenderer.sprite = spriteImg;
+		spriteRenderer.sprite = Resources.Load<Sprite> ("Sprites/pinball/" + bubbleValue.ToString () + "_selected");
 	}
 
 	void LoadBubbleImages ()
 	{
 		SpriteRenderer spriteRenderer = GetComponent<SpriteRenderer> ();
-		Object spriteObj = Resources.Load<Sprite> ("Sprites/pinball/" + bubbleValue.ToString ());
-		Sprite spriteImg = (Sprite)spriteObj;
-		spriteRenderer.sprite = spriteImg;
+		spriteRenderer.sprite = Resources.Load<Sprite> ("Sprites/pinball/" + bubbleValue.ToString ());
 	}
 	
 	void BubbleColorPopulate ()

@@ -44,7 +44,7 @@ public class FloorDetector : MonoBehaviour
 	IEnumerator ShowLoss (Vector3 position, float delay)
 	{
 
-		GameObject skullCreated = Instantiate (skull) as GameObject;
+		GameObject skullCreated = Instantiate (skull);
 		skullCreated.transform.position = position;
 
 		yield return new WaitForSeconds (delay);

@@ -1,8 +1,5 @@
-using System;
 using UnityEngine;
 using UnityEngine.UI;
-using Random = UnityEngine.Random;
-using Object = UnityEngine.Object;
 
 public class GrandFinalController : MonoBehaviour {
     public GameObject bubblePrefab;
@@ -42,15 +39,14 @@ public class GrandFinalController : MonoBehaviour {
         // One bubble is spawned per frame until 200 exist, all at the same point.
         if (count < 200)
         {
-            createdBubble = Instantiate(bubblePrefab, new Vector3(100f, 700f, 0), Quaternion.identity) as GameObject;
+            createdBubble = Instantiate(bubblePrefab, new Vector3(100f, 700f, 0), Quaternion.identity);
 
             // Integer Range excludes 9, giving values 1 to 8 to match the sprite names.
             int ranNum = Random.Range(1, 9);
-            Object spriteObj = Resources.Load<Sprite>("Sprites/pinball/" + ranNum.ToString());
+            Sprite spriteImg = Resources.Load<Sprite>("Sprites/pinball/" + ranNum.ToString());
 
 
             SpriteRenderer spriteRenderer = createdBubble.GetComponent<SpriteRenderer>();
-            Sprite spriteImg = (Sprite)spriteObj;
             spriteRenderer.sprite = spriteImg;
             // Uses the "<value>-Bubble" naming that the floor detector parses.
             spriteRenderer.name = ranNum.ToString() + "-Bubble";

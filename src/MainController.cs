@@ -741,9 +741,8 @@ public class MainController : MonoBehaviour {
 				id = color;
 			}
 			
-			var bubble = Resources.Load<Sprite> ("Sprites/pinball/" + id);
 			SpriteRenderer spriteRenderer = createdBubble.GetComponent<SpriteRenderer> ();
-			spriteRenderer.sprite = bubble;
+			spriteRenderer.sprite = Resources.Load<Sprite> ("Sprites/pinball/" + id);
 			spriteRenderer.name = id + "-Bubble";
 			
 			x++;
