@@ -45,7 +45,6 @@ public class BubbleController : MonoBehaviour
 
 	void Update ()
 	{
-		GameObject mainObject = GameObject.Find ("MainObject");
 		SpriteRenderer spriteRenderer = GetComponent<SpriteRenderer> ();
 		// destroyBubbles is a shared static flag, so whichever bubble's Update sees it first
 		// clears it and destroys every "selected" object for all bubbles.
@@ -56,7 +55,7 @@ public class BubbleController : MonoBehaviour
 				string index = objs [i].name.Substring (0, 1);
 				// The first character of the name is the value 1 to 8, so the index passed is 0 to
 				// 7.
-				getBubbleColor (int.Parse (objs [i].name.Substring (0, 1)) - 1);
+				getBubbleColor (int.Parse (index) - 1);
 				explosion.startColor = color1;
 				Instantiate (explosion, objs [i].transform.position, objs [i].transform.rotation);
 				Destroy (objs [i]);

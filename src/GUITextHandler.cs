@@ -99,9 +99,6 @@ public class GUITextHandler : MonoBehaviour
 	void Update ()
 	{
 
-		SpriteRenderer spriteRenderer = GetComponent<SpriteRenderer> ();
-		GameObject mainObject = GameObject.Find ("MainObject");
-		MainController mainController = mainObject.GetComponent<MainController> ();
 		totalLeftLives.text = MainController.totalLeftLives.ToString ();
 
 		if (lang == 0) {
@@ -204,7 +201,6 @@ public class GUITextHandler : MonoBehaviour
 			bool choose = false;
 			GameObject[] objs = GameObject.FindGameObjectsWithTag ("deselected");
 			if (objs.Length > 0) {
-				float x = objs [0].transform.position.x;
 				float y = objs [0].transform.position.y;
 				// Only the first "deselected" object found is checked against this height.
 				if (y < 300) {
