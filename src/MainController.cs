@@ -288,8 +288,7 @@ public class MainController : MonoBehaviour {
 		}
 		// rewardAudioPlayedLevel remembers the round the sound last played for. This makes it play
 		// once, not every frame, while these rounds last.
-		bool bonusLvel = (currentLevel == 1 && currentRound == 6);
-		if (  bonusLvel ||
+		if ((currentLevel == 1 && currentRound == 6) ||
 			(currentLevel == 2 && (currentRound == 1 || currentRound == 6)) ||
 			(currentLevel == 3 && (currentRound == 1 || currentRound == 6))) {
 			if(soundCurrentStatus == 1 && rewardAudioPlayedLevel != currentRound) {
@@ -479,7 +478,7 @@ public class MainController : MonoBehaviour {
 
 				// Removes one matching value per selection, so duplicates are removed one at a
 				// time.
-				loadNumbersArrayList.Remove((int)selectedNumbersArrayList[i]);
+				loadNumbersArrayList.Remove(selectedNumbersArrayList[i]);
 			}
 			destroyBubbles = true;//start coroutine to play a sound a destory
 			selectedNumbersArrayList.Clear();//empty selected list-does not clear the loadnumberarraylist updated above
