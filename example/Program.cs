@@ -60,7 +60,7 @@ static class Program
 			Settle ();
 			break;
 		case "wait":
-			for (int frames = (int)Math.Round (float.Parse (words [1]) * 30); frames > 0; frames--) {
+			for (int frames = (int)Math.Round (float.Parse (words [1]) / FrameStep); frames > 0; frames--) {
 				Engine.Frame (FrameStep);
 			}
 			break;
