@@ -43,11 +43,8 @@ public class GrandFinalController : MonoBehaviour {
 
             // Integer Range excludes 9, giving values 1 to 8 to match the sprite names.
             int ranNum = Random.Range(1, 9);
-            Sprite spriteImg = Resources.Load<Sprite>("Sprites/pinball/" + ranNum.ToString());
-
-
             SpriteRenderer spriteRenderer = createdBubble.GetComponent<SpriteRenderer>();
-            spriteRenderer.sprite = spriteImg;
+            spriteRenderer.sprite = Resources.Load<Sprite>("Sprites/pinball/" + ranNum.ToString());
             // Uses the "<value>-Bubble" naming that the floor detector parses.
             spriteRenderer.name = ranNum.ToString() + "-Bubble";
             count++;
